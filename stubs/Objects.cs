@@ -157,8 +157,12 @@ namespace System.Data.Objects
                 {
                     if (member.Relationship == null)
                         row.Values[member.Name] = e.Get(member.Name);
-                    else if (e.Relationships.Find(member) != null && e.Relationships.Find(member).Known)
-                        row.Values[member.Name] = e.Relationships.Find(member).Related.Select(r => r.Key).FirstOrDefault();
+                    else
+                    {
+                        RelatedEnd end = e.Relationships.Find(member);
+                        if (end != null && end.Known)
+                            row.Values[member.Name] = end.Related.Select(r => r.Key).FirstOrDefault();
+                    }
                 }
                 if (e.State == EntityState.Added)
                     Store.Add(row);
