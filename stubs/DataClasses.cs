@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Metadata.Edm;
-using System.Data.Objects;
 using System.Linq;
 
 namespace System.Data.Objects.DataClasses

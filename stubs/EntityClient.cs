@@ -5,7 +5,6 @@ using System.Configuration;
 using System.Data.Common;
 using System.Data.Metadata.Edm;
 using System.IO;
-using System.Linq;
 
 namespace System.Data.EntityClient
 {
