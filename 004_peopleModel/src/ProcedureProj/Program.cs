@@ -37,10 +37,6 @@ namespace ProcedureProj {
                     // save it all
                     peopleContext.SaveChanges();
 
-                    // Reached only after SaveChanges succeeds; any exception before it leaves the
-                    // scope uncompleted.
-                    ts.Complete();
-
                     Console.WriteLine("After...");
                     // Enumerating q again queries the database again inside the scope before it
                     // commits.
@@ -48,6 +44,9 @@ namespace ProcedureProj {
                         Console.WriteLine("{0}\t{1}\t{2}\t{3}", rec.id, rec.lastname, rec.firstname, rec.age);
                     }
 
+                    // Reached only after SaveChanges and the listing succeed; any exception before it
+                    // leaves the scope uncompleted.
+                    ts.Complete();
                 }
             } catch (Exception ex) {
                 Console.WriteLine(ex.Message);
