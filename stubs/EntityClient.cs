@@ -101,7 +101,7 @@ namespace System.Data.EntityClient
 
         public EntityDataReader ExecuteReader(CommandBehavior behavior)
         {
-            return new EntityDataReader(EntitySql.Execute(CommandText, connection.Store, Parameters));
+            return new EntityDataReader(EntitySql.Execute(CommandText, connection.Store, null, Parameters));
         }
     }
 

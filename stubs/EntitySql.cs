@@ -10,18 +10,19 @@ namespace System.Data.EntityClient
     internal delegate object Expression(Scope scope);
 
     /// <summary>
-    /// What an expression sees: the store, the parameters, the names bound by FROM, and in a grouped query the group's rows.
+    /// What an expression sees: the store, its default container, the parameters, the names bound by FROM, and in a grouped query the group's rows.
     /// </summary>
     internal class Scope
     {
         internal Store Store;
+        internal string Container;
         internal IDictionary<string, object> Parameters;
         internal Dictionary<string, object> Names = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         internal List<Scope> Group;
 
         internal Scope With(string name, object value)
         {
-            var scope = new Scope { Store = Store, Parameters = Parameters, Names = new Dictionary<string, object>(Names, StringComparer.OrdinalIgnoreCase) };
+            var scope = new Scope { Store = Store, Container = Container, Parameters = Parameters, Names = new Dictionary<string, object>(Names, StringComparer.OrdinalIgnoreCase) };
             if (name != null)
                 scope.Names[name] = value;
             return scope;
@@ -41,13 +42,13 @@ namespace System.Data.EntityClient
             tokens = Token.Matches(text).Cast<Match>().Select(m => m.Value).ToList();
         }
 
-        internal static List<object> Execute(string text, Store store, IDictionary<string, object> parameters)
+        internal static List<object> Execute(string text, Store store, string container, IDictionary<string, object> parameters)
         {
             var parser = new EntitySql(text);
             Expression query = parser.Query();
             if (parser.position < parser.tokens.Count)
                 throw new SyntaxErrorException("Unexpected '" + parser.Peek + "' in: " + text);
-            return Items(query(new Scope { Store = store, Parameters = parameters }));
+            return Items(query(new Scope { Store = store, Container = container, Parameters = parameters }));
         }
 
         internal static List<object> Items(object value)
@@ -254,6 +255,8 @@ namespace System.Data.EntityClient
                 {
                     if (names.Length > 1 && string.Equals(names[0], scope.Store.Workspace.Container, StringComparison.OrdinalIgnoreCase))
                         i = 2;
+                    else if (!string.Equals(scope.Container, scope.Store.Workspace.Container, StringComparison.OrdinalIgnoreCase))
+                        throw new InvalidOperationException("'" + names[0] + "' is no alias, and no default container holds it as a set.");
                     value = scope.Store.Rows(names[i - 1]);
                 }
                 for (; i < names.Length; i++)

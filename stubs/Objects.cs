@@ -17,6 +17,7 @@ namespace System.Data.Objects
         public ObjectContext(string connectionString, string defaultContainerName)
             : this(new EntityConnection(connectionString), null)
         {
+            DefaultContainerName = defaultContainerName;
         }
 
         /// <summary>
@@ -28,6 +29,11 @@ namespace System.Data.Objects
             if (this.connection.State != ConnectionState.Open)
                 this.connection.Open();
         }
+
+        /// <summary>
+        /// The container whose sets a query may name without it.
+        /// </summary>
+        public string DefaultContainerName { get; set; }
 
         Store Store
         {
@@ -41,7 +47,7 @@ namespace System.Data.Objects
 
         internal IEnumerable<object> Execute(string queryString, IDictionary<string, object> parameters)
         {
-            return EntitySql.Execute(queryString, Store, parameters).Select(Materialize);
+            return EntitySql.Execute(queryString, Store, DefaultContainerName, parameters).Select(Materialize);
         }
 
         /// <summary>

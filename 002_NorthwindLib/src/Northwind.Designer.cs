@@ -31,6 +31,7 @@ public class Northwind : global::System.Data.Objects.ObjectContext
     public Northwind(DbConnection connection, MetadataWorkspace workspace) : 
             base(connection, workspace)
     {
+        this.DefaultContainerName = "Northwind";
     }
     /// <summary> 
     /// There are no comments for Categories in the schema. 

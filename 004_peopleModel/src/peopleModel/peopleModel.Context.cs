@@ -4,8 +4,8 @@ namespace peopleModel
     using System.Data.Objects.DataClasses;
     
     /// <summary>
-    /// Typed context for the peopleModel container; the constructors that take a connection string
-    /// pass the container name "peopleEntities".
+    /// Typed context for the peopleModel container; every constructor passes the container name
+    /// "peopleEntities".
     /// </summary>
     public class peopleEntities : ObjectContext
     {
@@ -25,6 +25,7 @@ namespace peopleModel
         public peopleEntities(System.Data.Common.DbConnection connection, System.Data.Metadata.Edm.MetadataWorkspace workspace)
             : base(connection, workspace)
         {
+            this.DefaultContainerName = "peopleEntities";
         }
     
         public ObjectQuery<person> person
