@@ -10,7 +10,7 @@ namespace Tests
         [Fact]
         public void DeletesUpdatesAndInsertsInOneScope()
         {
-            string output = Programs.Run(Programs.OutputOf("004_peopleModel/src/ProcedureProj"), "ProcedureProj.exe");
+            string output = Programs.Run(Programs.OutputOf("ProcedureProj"), "ProcedureProj.exe");
 
             Assert.Equal(Before + "4\tBrown\tAnn\t29\nAfter...\n2\tJones\tMary\t89\n4\tBrown\tAnn\t29\n3\tJacobs\tFred\t42\n", output);
         }
@@ -20,7 +20,7 @@ namespace Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
-            foreach (string file in Directory.GetFiles(Programs.OutputOf("004_peopleModel/src/ProcedureProj")))
+            foreach (string file in Directory.GetFiles(Programs.OutputOf("ProcedureProj")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             string data = Path.Combine(folder, "peopleModel.xml");
             File.WriteAllText(data, File.ReadAllText(data).Replace("id=\"4\"", "id=\"3\""));
