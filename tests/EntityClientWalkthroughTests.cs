@@ -2,12 +2,12 @@ using Xunit;
 
 namespace Tests
 {
-    public class Part001Tests
+    public class EntityClientWalkthroughTests
     {
         [Fact]
         public void RunsItsElevenStepsOnTheShippedData()
         {
-            string[] steps = Programs.Steps(Programs.Run(Programs.OutputOf("001_part"), "001_part.exe"));
+            string[] steps = Programs.Steps(Programs.Run(Programs.OutputOf("EntityClientWalkthrough"), "EntityClientWalkthrough.exe"));
 
             Assert.Equal(12, steps.Length);
             Assert.StartsWith("Beverages\tSoft drinks, coffees, teas, beers, and ales\nCondiments\t", steps[0]);

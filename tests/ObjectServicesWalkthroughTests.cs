@@ -5,14 +5,14 @@ using Xunit;
 
 namespace Tests
 {
-    public class Part003Tests
+    public class ObjectServicesWalkthroughTests
     {
         const string Beverages = "Chai\nChang\nGuarana Fantastica\nCote de Blaye\nChartreuse verte\nIpoh Coffee\n";
 
         [Fact]
         public void RunsItsNineStepsOnTheShippedData()
         {
-            string[] steps = Programs.Steps(Programs.Run(Programs.OutputOf("003_part"), "003_part.exe"));
+            string[] steps = Programs.Steps(Programs.Run(Programs.OutputOf("ObjectServicesWalkthrough"), "ObjectServicesWalkthrough.exe"));
 
             Assert.Equal(13, steps.Length);
             Assert.StartsWith("Beverages\tSoft drinks, coffees, teas, beers, and ales\nCondiments\t", steps[0]);
